@@ -1,0 +1,3 @@
+namespace AikaleimaShared;
+
+public record DeviceSaveRequest(string System, string loginToken, DeviceResponse Device);

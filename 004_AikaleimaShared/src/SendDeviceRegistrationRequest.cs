@@ -1,0 +1,3 @@
+namespace AikaleimaShared;
+
+public record SendDeviceRegistrationRequest(string loginToken, DeviceResponse Device);

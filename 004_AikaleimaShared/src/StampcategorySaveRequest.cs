@@ -1,0 +1,3 @@
+namespace AikaleimaShared;
+
+public record StampcategorySaveRequest(string System, string UserToken, StampcategoryResponse Stampcategory);

@@ -1,0 +1,3 @@
+namespace AikaleimaShared;
+
+public record StamperSaveRequest(string System, string loginToken, StamperResponse Stamper);

@@ -1,0 +1,3 @@
+namespace Shared;
+
+public record IdRequest(string System, string Key, int Id);

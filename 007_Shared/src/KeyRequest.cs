@@ -1,0 +1,2 @@
+namespace Shared;
+public record KeyRequest(string System, string Key, string Value);
