@@ -24,7 +24,7 @@ namespace HttpConnection
             httpClient = httpClientFactory.CreateClient(clientName);
         }
 
-        public async Task<(TResponse?, string message)> GetAsync<TResponse>(string endpoint)
+        public async Task<(TResponse Data, string? ErrorMessage)> GetAsync<TResponse>(string endpoint)
         {
             try
             {
@@ -52,7 +52,7 @@ namespace HttpConnection
             }
         }
 
-        public async Task<(TResponse?, string message)> PostAsync<TRequest, TResponse>(string endpoint, TRequest data)
+        public async Task<(TResponse Data, string? ErrorMessage)> PostAsync<TRequest, TResponse>(string endpoint, TRequest data)
         {
             try
             {

@@ -249,7 +249,7 @@ public partial class MainPageModel(
                 // for the next send.
                 foreach (var item in response.Stamps)
                 {
-                    await timeStampRepository.DeleteItemByTimestampAsync(item.Key);
+                    await timeStampRepository.DeleteItemAsync(item.Key);
                 }
 
                 return response;

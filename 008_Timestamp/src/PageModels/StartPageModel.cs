@@ -9,7 +9,10 @@ public partial class StartPageModel : ObservableObject
     readonly IBiometric biometric;
 
     [ObservableProperty]
+    [NotifyPropertyChangedFor(nameof(IsErrorMessageVisible))]
     string errorMessage;
+
+    public bool IsErrorMessageVisible => !string.IsNullOrEmpty(ErrorMessage);
 
     [ObservableProperty]
     bool isRetryVisible;

@@ -1,0 +1,46 @@
+// The phone platform's part, done on a machine without one: an immediate dispatcher, a window whose
+// handler carries the MauiContext, and the page that Shell has on screen.
+using Microsoft.Maui;
+using Microsoft.Maui.Dispatching;
+using Microsoft.Maui.Handlers;
+
+namespace Timestamp.Host;
+
+public static class HeadlessPlatform
+{
+    public static Window Start()
+    {
+        DispatcherProvider.SetCurrent(new ImmediateDispatcher());
+        var app = MauiProgram.CreateMauiApp();
+        var context = new MauiContext(app.Services);
+        var window = (Window)app.Services.GetRequiredService<IApplication>().CreateWindow(new ActivationState(context));
+        var handler = new WindowHandler();
+        handler.SetMauiContext(context);
+        window.Handler = handler;
+        return window;
+    }
+
+    /// <summary>The page on screen, built and sent its appearing as the platform does when it shows.</summary>
+    public static Page CurrentPage()
+    {
+        var page = Shell.Current.CurrentPage
+            ?? (Page)((IShellContentController)Shell.Current.CurrentItem.CurrentItem.CurrentItem).GetOrCreateContent();
+        ((IPageController)page).SendAppearing();
+        return page;
+    }
+
+    class WindowHandler : ElementHandler<IElement, object>
+    {
+        public WindowHandler() : base(new PropertyMapper<IElement, WindowHandler>()) { }
+        protected override object CreatePlatformElement() => new object();
+    }
+
+    class ImmediateDispatcher : IDispatcher, IDispatcherProvider
+    {
+        public bool IsDispatchRequired => false;
+        public bool Dispatch(Action action) { action(); return true; }
+        public bool DispatchDelayed(TimeSpan delay, Action action) { Task.Delay(delay).ContinueWith(_ => action()); return true; }
+        public IDispatcherTimer CreateTimer() => throw new NotSupportedException();
+        public IDispatcher? GetForCurrentThread() => this;
+    }
+}
