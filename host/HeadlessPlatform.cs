@@ -29,6 +29,24 @@ public static class HeadlessPlatform
         return page;
     }
 
+    /// <summary>Runs the host on one UI thread, as a phone does: every continuation of the app's awaits
+    /// comes back to it, so the app and the host never touch the page at the same time.</summary>
+    public static void RunOnUiThread(Func<Task> main)
+    {
+        var queue = new System.Collections.Concurrent.BlockingCollection<(SendOrPostCallback, object?)>();
+        SynchronizationContext.SetSynchronizationContext(new UiContext(queue));
+        var task = main();
+        task.ContinueWith(_ => queue.CompleteAdding());
+        foreach (var (callback, state) in queue.GetConsumingEnumerable())
+            callback(state);
+        task.GetAwaiter().GetResult();
+    }
+
+    class UiContext(System.Collections.Concurrent.BlockingCollection<(SendOrPostCallback, object?)> queue) : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback callback, object? state) => queue.Add((callback, state));
+    }
+
     class WindowHandler : ElementHandler<IElement, object>
     {
         public WindowHandler() : base(new PropertyMapper<IElement, WindowHandler>()) { }

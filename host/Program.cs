@@ -4,56 +4,63 @@ using CommunityToolkit.Mvvm.Input;
 using System.Text;
 using Timestamp.Host;
 
-HeadlessPlatform.Start();
-await Show(Task.CompletedTask);
-while (Console.ReadLine() is { } line && line.Trim() != "q")
+HeadlessPlatform.RunOnUiThread(Run);
+
+static async Task Run()
 {
-    var parts = line.Trim().Split(' ', 2);
-    var controls = Controls(HeadlessPlatform.CurrentPage());
-    if (!int.TryParse(parts[0], out var number) || number < 1 || number > controls.Count)
+    HeadlessPlatform.Start();
+    await Show(Task.CompletedTask);
+    while (await Task.Run(Console.ReadLine) is { } line && line.Trim() != "q")
     {
-        Console.WriteLine("?");
-        continue;
+        var parts = line.Trim().Split(' ', 2);
+        var controls = Controls(HeadlessPlatform.CurrentPage());
+        if (!int.TryParse(parts[0], out var number) || number < 1 || number > controls.Count)
+        {
+            Console.WriteLine("?");
+            continue;
+        }
+        var run = Task.CompletedTask;
+        var text = parts.Length > 1 ? parts[1] : "";
+        switch (controls[number - 1])
+        {
+            case Entry entry:
+                entry.Text = text;
+                break;
+            case Picker picker when int.TryParse(text, out var item):
+                picker.SelectedIndex = item - 1;
+                break;
+            case Button button when button.Command is IAsyncRelayCommand command:
+                run = command.ExecuteAsync(button.CommandParameter);
+                break;
+            case Button button:
+                button.Command?.Execute(button.CommandParameter);
+                break;
+        }
+        await Show(run);
     }
-    var run = Task.CompletedTask;
-    var text = parts.Length > 1 ? parts[1] : "";
-    switch (controls[number - 1])
-    {
-        case Entry entry:
-            entry.Text = text;
-            break;
-        case Picker picker when int.TryParse(text, out var item):
-            picker.SelectedIndex = item - 1;
-            break;
-        case Button button when button.Command is IAsyncRelayCommand command:
-            run = command.ExecuteAsync(button.CommandParameter);
-            break;
-        case Button button:
-            button.Command?.Execute(button.CommandParameter);
-            break;
-    }
-    await Show(run);
 }
 
-// Waits until the tapped command and the page's own commands have ended, printing the screen each
-// time it has stayed the same for half a second.
+// Waits until the tapped command and the page's own commands have ended, printing the screen when it
+// has settled: unchanged for half a second with nothing running, or for a second while a command runs.
 static async Task Show(Task run)
 {
     string shown = "", last = "";
+    var unchanged = 0;
     while (true)
     {
-        await Task.WhenAny(run, Task.Delay(500));
+        await (run.IsCompleted ? Task.Delay(500) : Task.WhenAny(run, Task.Delay(500)));
         var page = HeadlessPlatform.CurrentPage();
         var screen = Render(page);
         var busy = !run.IsCompleted || (page.BindingContext?.GetType().GetProperties()
             .Where(p => typeof(IAsyncRelayCommand).IsAssignableFrom(p.PropertyType))
             .Any(p => ((IAsyncRelayCommand)p.GetValue(page.BindingContext)!).IsRunning) ?? false);
-        if (screen == last && screen != shown)
+        unchanged = screen == last ? unchanged + 1 : 0;
+        if (screen != shown && (unchanged >= 2 || unchanged == 1 && !busy))
         {
             Console.Write(screen);
             shown = screen;
         }
-        if (screen == last && !busy)
+        if (unchanged >= 1 && !busy)
             return;
         last = screen;
     }
