@@ -1,5 +1,5 @@
 // The phone platform's part, done on a machine without one: an immediate dispatcher, a window whose
-// handler carries the MauiContext, and the page that Shell has on screen.
+// handler carries the MauiContext, the page that Shell has on screen, and one UI thread for the host.
 using Microsoft.Maui;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Handlers;

@@ -80,7 +80,7 @@ public static class StandInServer
                 StampcategoryName = data.Categories.Find(c => c.ExternalKey == s.StampcategoryKey)?.Name ?? "",
             };
         }
-        void Store(StampResponse stamp)
+        void Keep(StampResponse stamp)
         {
             if (!data.Stamps.Any(x => x.Key == stamp.Key)) data.Stamps.Add(stamp);
         }
@@ -90,7 +90,7 @@ public static class StandInServer
             var saved = new List<StampResponse>();
             foreach (var stamp in r.Stamps.Select(s => Check(s, r.Key)).OfType<StampResponse>())
             {
-                Store(stamp);
+                Keep(stamp);
                 saved.Add(data.Stamps.First(x => x.Key == stamp.Key));
             }
             return saved.Count == r.Stamps.Count
@@ -107,7 +107,7 @@ public static class StandInServer
         app.MapGet("/" + StampAPICalls.SaveStampCache, () =>
         {
             if (data.Cache.Count == 0) return new Response(Refused, StampMessages.NoStampingData);
-            data.Cache.ForEach(Store);
+            data.Cache.ForEach(Keep);
             data.Cache.Clear();
             return new Response(Ok, StampMessages.SaveStampCacheSuceess);
         });
