@@ -2,6 +2,7 @@ using AikaleimaShared;
 using KirjautuminenShared;
 using LibraryExample;
 using Microsoft.Extensions.DependencyInjection;
+using Plugin.Maui.Biometric;
 using Shared;
 using Timestamp.Data;
 using Timestamp.Host;
@@ -75,6 +76,17 @@ public class AppTests
         {
             Environment.SetEnvironmentVariable("TIMESTAMP_BIOMETRIC_FAIL", null);
         }
+
+        // A check that throws, as on a device without biometrics, also offers the retry.
+        var unavailable = new StartPageModel(new SensorMissing());
+        await unavailable.AppearingCommand.ExecuteAsync(null);
+        Assert.True(unavailable.IsRetryVisible);
+    }
+
+    class SensorMissing : IBiometric
+    {
+        public Task<AuthenticationResponse> AuthenticateAsync(AuthenticationRequest request, CancellationToken token) =>
+            throw new InvalidOperationException("no sensor");
     }
 
     [Fact]
@@ -184,7 +196,9 @@ public class AppTests
         await main.StartTaskCommand.ExecuteAsync(null);
         Assert.True(main.IsRemoveStampsVisible);
         Assert.NotEmpty(main.ErrorMessage);
-        Assert.Single(await stamps.ListAsync(""));
+        var pending = Assert.Single(await stamps.ListAsync(""));
+        var stored = await stamps.GetAsync(pending.Key);
+        Assert.Equal((pending.Key, main.StamperKey), (stored.Id, stored.Token));
 
         _ = main.RemoveStampsCommand.ExecuteAsync(null);
         await Until(() => main.StatusMessage == "Poisto onnistui");

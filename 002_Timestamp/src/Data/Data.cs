@@ -89,6 +89,9 @@ public class SettingsRepository
                 case "Key":
                     settings.Key = reader.GetString(1);
                     break;
+                case "Id":
+                    settings.Id = reader.GetString(1);
+                    break;
                 case "SystemToken":
                     settings.SystemToken = reader.GetString(1);
                     break;
@@ -217,7 +220,8 @@ public class TimeStampRepository
         await connection.OpenAsync();
 
         var command = connection.CreateCommand();
-        command.CommandText = "SELECT Id,DeviceName,StamperKey,StampcategoryKey,Timestamp FROM Stamps";
+        command.CommandText = "SELECT Id,DeviceName,StamperKey,StampcategoryKey,Timestamp FROM Stamps WHERE IsSend = @IsSend";
+        command.Parameters.AddWithValue("@IsSend", IsSend);
 
         var tasks = new List<StampingRequest>();
         await using SqliteDataReader reader = await command.ExecuteReaderAsync();
@@ -243,7 +247,7 @@ public class TimeStampRepository
         await connection.OpenAsync();
 
         var command = connection.CreateCommand();
-        command.CommandText = "SELECT id,Token,StampingTime, FROM Stamps WHERE ID = @id";
+        command.CommandText = "SELECT ID,StamperKey,Timestamp FROM Stamps WHERE ID = @id";
         command.Parameters.AddWithValue("@id", id);
 
         await using SqliteDataReader reader = await command.ExecuteReaderAsync();
@@ -253,9 +257,7 @@ public class TimeStampRepository
             {
                 Id = reader.GetString(0),
                 Token = reader.GetString(1),
-                StampingTime = reader.GetDateTime(2),
-                Latitude = reader.GetDouble(3),
-                Longitude = reader.GetDouble(4),
+                StampingTime = DateTime.ParseExact(reader.GetString(2), "dd.MM.yyyy HH.mm.ss", System.Globalization.CultureInfo.InvariantCulture),
             };
         }
 

@@ -20,7 +20,7 @@ public partial class StartPageModel : ObservableObject
     public StartPageModel(IBiometric biometric)
     {
         this.biometric = biometric;
-        // Hidden until an attempt returns a non-success status.
+        // Hidden until an attempt returns a non-success status or throws.
         IsRetryVisible = false;
     }
 
@@ -60,6 +60,7 @@ public partial class StartPageModel : ObservableObject
         }
         catch (Exception ex)
         {
+            IsRetryVisible = true;
             ErrorMessage = "Tapahtui odottamaton virhe: " + ex.Message;
         }
     }
