@@ -14,7 +14,7 @@ namespace Kirjautuminen.Data
 
         public async Task<AccountResponse> CreateAuthenticationAccountAsync(KeyRequest request)
         {
-            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, AccountResponse>("2BB084A2-4723-4141-8467-4020D947A95A", request);
+            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, AccountResponse>(KirjautuminenAPICalls.CreateAuthenticationAccount, request);
             if (data != null)
                 return data;
             return new AccountResponse { MessageType = "alert-warning", Message = error };
@@ -22,7 +22,7 @@ namespace Kirjautuminen.Data
         }
         public async Task<Response> CreateAccountLoginKeyAsync(KeyRequest request)
         {
-            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, Response>("58F46321-B12A-422E-ABEB-6F352D5B5C6A", request);
+            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, Response>(KirjautuminenAPICalls.CreateAccountLoginKey, request);
             if (data != null)
                 return data;
             return new Response("alert-warning", error);
@@ -30,21 +30,21 @@ namespace Kirjautuminen.Data
 
         public async Task<AccountResponse> LoadAccountAsync(KeyRequest request)
         {
-            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, AccountResponse>("EB97A2C9-5D72-4396-81A9-53A7AE8F61FD", request);
+            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, AccountResponse>(KirjautuminenAPICalls.LoadAccount, request);
             if (data != null)
                 return data;
             return new AccountResponse { MessageType = "alert-warning", Message = error };
         }
         public async Task<AccountResponse> LoginAsync(Request request)
         {
-            var (data, error) = await this.getAndPost.PostAsync<Request, AccountResponse>("B580DA03-5903-470E-87B3-286A21C303C3", request);
+            var (data, error) = await this.getAndPost.PostAsync<Request, AccountResponse>(KirjautuminenAPICalls.Login, request);
             if (data != null)
                 return data;
             return new AccountResponse { MessageType = "alert-warning", Message = error };
         }
         public async Task<Response> AccountCheckStateAsync(Request request)
         {
-            var (data, error) = await this.getAndPost.PostAsync<Request, Response>("D4E5F6A1-B2C3-4711-8910-1234567890AB", request);
+            var (data, error) = await this.getAndPost.PostAsync<Request, Response>(KirjautuminenAPICalls.AccountCheckState, request);
             if (data != null)
                 return data;
             return new Response("alert-warning", error);
@@ -52,7 +52,7 @@ namespace Kirjautuminen.Data
 
         public async Task<Response> SetAccountAuthorizerAsync(KeyRequest request)
         {
-            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, Response>("AB22CDB2-440F-4F30-A161-99C4AF859FCB", request);
+            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, Response>(KirjautuminenAPICalls.SetAccountAuthorizer, request);
             if (data != null)
                 return data;
             return new Response("alert-warning", error);
@@ -60,14 +60,14 @@ namespace Kirjautuminen.Data
 
         public async Task<Response> AuthorizerCheckAuthenticationStateAsync(Request request)
         {
-            var (data, error) = await this.getAndPost.PostAsync<Request, Response>("062E4D18-FC87-4859-9C08-9200DF539788", request);
+            var (data, error) = await this.getAndPost.PostAsync<Request, Response>(KirjautuminenAPICalls.AuthorizerCheckAuthenticationState, request);
             if (data != null)
                 return data;
             return new Response("alert-warning", error);
         }
         public async Task<Response> AccountActivateAuthenticationAsync(Request request)
         {
-            var (data, error) = await this.getAndPost.PostAsync<Request, Response>("2441F1F6-80AB-4501-9B64-BE94CFC9BD57", request);
+            var (data, error) = await this.getAndPost.PostAsync<Request, Response>(KirjautuminenAPICalls.AccountActivateAuthentication, request);
             if (data != null)
                 return data;
             return new Response("alert-warning", error);
@@ -75,7 +75,7 @@ namespace Kirjautuminen.Data
 
         public async Task<Response> AuthorizerSetAuthenticationStateAsync(KeyRequest request)
         {
-            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, Response>("117921AE-529B-4C47-8A2E-EE0AD0E50EE1", request);
+            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, Response>(KirjautuminenAPICalls.AuthorizerSetAuthenticationState, request);
             if (data != null)
                 return data;
             return new Response("alert-warning", error);
@@ -83,7 +83,7 @@ namespace Kirjautuminen.Data
 
         public async Task<Response> PinCodeCheckAsync(KeyRequest request)
         {
-            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, Response>("AD58AE61-5DB2-4AD2-B6B4-CC9EEE613CC2", request);
+            var (data, error) = await this.getAndPost.PostAsync<KeyRequest, Response>(KirjautuminenAPICalls.PinCodeCheck, request);
             if (data != null)
                 return data;
             return new Response("alert-warning", error);
