@@ -13,7 +13,7 @@ namespace Timestamp.PageModels;
 
 public partial class MainPageModel(
 
-    AikaleimaApi leimausaApi,
+    AikaleimaApi aikaleimaApi,
     KirjautuminenApi kirjautuminenApi,
     SettingsRepository settingsRepository,
     TimeStampRepository timeStampRepository
@@ -114,7 +114,7 @@ public partial class MainPageModel(
             var request = new Shared.Request(Settings.SystemToken, Settings.Key);
 
             // Load stampcategories from API
-            var response = await leimausaApi.StampcategoryNamesAsync(request);
+            var response = await aikaleimaApi.StampcategoryNamesAsync(request);
 
             // Only a success response replaces and persists the cached categories; otherwise the
             // current list stays.
@@ -243,7 +243,7 @@ public partial class MainPageModel(
                                     timestamps);
 
                 // Deleted in database if successfully saved by API
-                var response = await leimausaApi.SaveDeviceStampsAsync(request);
+                var response = await aikaleimaApi.SaveDeviceStampsAsync(request);
 
                 // Only entries listed in the response are deleted; anything unlisted stays stored
                 // for the next send.

@@ -12,7 +12,7 @@ namespace Timestamp.PageModels;
 
 public partial class SettingsPageModel : ObservableObject
 {
-    private AikaleimaApi leimausaApi;
+    private AikaleimaApi aikaleimaApi;
     private KirjautuminenApi kirjautuminenApi;
     private TimeStampRepository timeStampRepository;
     private SettingsRepository settingsRepository;
@@ -30,7 +30,7 @@ public partial class SettingsPageModel : ObservableObject
         SettingsRepository settingsRepository,
         TimeStampRepository timeStampRepository)
     {
-        leimausaApi = aikaleimaApi;
+        this.aikaleimaApi = aikaleimaApi;
         this.kirjautuminenApi = kirjautuminenApi;
         this.settingsRepository = settingsRepository;
         this.timeStampRepository = timeStampRepository;
@@ -101,7 +101,7 @@ public partial class SettingsPageModel : ObservableObject
 
                 // Get name info
                 var device = new KeyRequest(Settings.SystemToken, Settings.Key, Settings.Key);
-                var deviceResponse = await leimausaApi.DeviceByKeyAsync(device);
+                var deviceResponse = await aikaleimaApi.DeviceByKeyAsync(device);
                 if (deviceResponse.MessageType == "alert-success")
                 {
                     Settings.StamperKey = deviceResponse.StamperKey;
