@@ -108,8 +108,7 @@ public class SettingsRepository
                     settings.DeviceName = reader.GetString(1);
                     break;
                 case "stampTypes":
-                    string jsonData = string.Empty;
-                    jsonData = reader.GetString(1);
+                    string jsonData = reader.GetString(1);
                     try
                     {
                         settings.StampTypes = JsonSerializer.Deserialize<List<StampType>>(jsonData, jsonOptions) ?? new List<StampType>();
@@ -223,12 +222,12 @@ public class TimeStampRepository
         command.CommandText = "SELECT Id,DeviceName,StamperKey,StampcategoryKey,Timestamp FROM Stamps WHERE IsSend = @IsSend";
         command.Parameters.AddWithValue("@IsSend", IsSend);
 
-        var tasks = new List<StampingRequest>();
+        var stamps = new List<StampingRequest>();
         await using SqliteDataReader reader = await command.ExecuteReaderAsync();
 
         while (await reader.ReadAsync())
         {
-            tasks.Add(new StampingRequest
+            stamps.Add(new StampingRequest
             {
                 Key = reader.GetString(0),
                 DeviceName = reader.GetString(1),
@@ -238,7 +237,7 @@ public class TimeStampRepository
             });
         }
 
-        return tasks;
+        return stamps;
     }
 
     public async Task<Models.Timestamp> GetAsync(string id)
